@@ -54,19 +54,12 @@ public class MapRandomTests
 	}
 
 	[Fact]
-	public void GetRoadCountCountsPiecesOfEveryType()
+	public void GetRoadCountCountsPiecesOfEveryTypeAndGroupPastPackageCountAsZero()
 	{
 		MapRandom m = Started(New(new[] {
 			C(MapType.指定, 1), C(MapType.随机, 1), C(MapType.特殊, 1), C(MapType.分叉路, 1),
-			C(MapType.打组, 2), C(MapType.随机组, 1) }));
-		Assert.Equal(4 + 3 + 2 + 3, m.GetRoadCount(1));
-	}
-
-	[Fact]
-	public void GetRoadCountCountsGroupPastPackageCountAsZero()
-	{
-		MapRandom m = Started(New(new[] { C(MapType.打组, 3), C(MapType.打组, 2) }));
-		Assert.Equal(3, m.GetRoadCount(1));
+			C(MapType.打组, 2), C(MapType.打组, 3), C(MapType.随机组, 1) }));
+		Assert.Equal(4 + 3 + 0 + 2 + 3, m.GetRoadCount(1));
 	}
 
 	[Fact]
