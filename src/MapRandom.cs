@@ -225,9 +225,13 @@ public class MapRandom : MonoBehaviour
     }
     //*****************************************
     public MapConfig SkipMap(int skipNum){
-        // Skipping can jump into the middle of a group entry because ArrayMapId is not reset.
+        // Skipping to another entry starts it from its first piece, with a new package pick.
         // Jumping past the end rolls into the next scene through GetNextMapContent.
         SceneMapId += skipNum;
+        if(skipNum != 0){
+            ArrayMapId = 0;
+            RandomPackMapId = -1;
+        }
         return GetNextMapContent();
     }
 
@@ -245,6 +249,8 @@ public class MapRandom : MonoBehaviour
                 {
                     SceneID = sceneId;
                     SceneMapId = mapId - 1;
+                    ArrayMapId = 0;
+                    RandomPackMapId = -1;
                     return GetNextMapContent(); 
                 }
             }

@@ -142,6 +142,11 @@ public class MapRandomTests
 		Assert.Equal(3, m.SkipMap(1).mapID);
 		Assert.Equal(7, m.SkipMap(5).mapID);
 		Assert.Equal(2, m.SceneID);
+		// 从随机组中途跳到另一随机组：从其第一块开始
+		m = New(new[] { C(MapType.随机组, 1), C(MapType.随机组, 2) });
+		m.mapPackageIDsArr = new[] { new MapLib("1,2", "ids"), new MapLib("1", "ids2") };
+		Started(m).GetNextMapContent();
+		Assert.Equal(16, m.SkipMap(1).obstacleID);
 	}
 
 	[Fact]
@@ -155,6 +160,10 @@ public class MapRandomTests
 		Assert.Equal(3, m.GotoNewSceneAndMap(1, 2).mapID);
 		Assert.Equal(7, m.GotoNewSceneAndMap(2, 1).mapID);
 		Assert.Equal(12, m.GetFirstSceneID());
+		// 从打组中途跳到另一打组：从其第一块开始
+		m = Started(New(new[] { C(MapType.打组, 2), C(MapType.打组, 1) }));
+		m.GetNextMapContent(); m.GetNextMapContent();
+		Assert.Equal(16, m.GotoNewSceneAndMap(1, 2).obstacleID);
 	}
 
 	[Fact]
