@@ -184,8 +184,8 @@ public class MapRandom : MonoBehaviour
                     if (RandomPackMapId < 0) {
                         RandomPackMapId = idsLib.RandomIndex (); //随机序列
                     }
-                    int mapId = idsLib.GetMapID (RandomPackMapId);
-                    MapLib pack = mapPackage [mapId - 1];
+                    int packageID = idsLib.GetMapID (RandomPackMapId);
+                    MapLib pack = mapPackage [packageID - 1];
                     SetMapLib (pack, ArrayMapId);
                     ArrayMapId ++;
                     // Only after the last piece of the package is the entry finished. The package
